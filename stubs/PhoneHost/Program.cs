@@ -19,7 +19,7 @@ while ((tap = Console.ReadLine()?.Trim()) != null)
 {
     var button = page.FindName(tap) as Button;
     var enabled = button != null && button.IsEnabled && shown(page).Contains(button);
-    Console.WriteLine("> " + tap + (enabled ? "" : button == null ? ": no such button" : ": not enabled and visible"));
+    Console.WriteLine("> " + tap + (enabled ? "" : button == null ? ": no such button" : ": disabled or hidden"));
     if (enabled)
         button.OnClick();
     show();

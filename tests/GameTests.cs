@@ -25,10 +25,10 @@ public class GameTests
     bool shown(string name) => find<UIElement>(name).Visibility == Visibility.Visible;
     void tap(string name) => find<Button>(name).OnClick();
 
-    // Sets the player's (_h1) and the computer's (_h2) packs, top card first, by card number (1 = Ace ... 13 = King).
+    // Sets the player's and the computer's packs, top card first, by card number (1 = Ace ... 13 = King).
     void deal(int[] player, int[] computer)
     {
-        foreach (var (field, numbers) in new[] { ("_h1", player), ("_h2", computer) })
+        foreach (var (field, numbers) in new[] { ("_player_hand", player), ("_computer_hand", computer) })
         {
             var hand = new Hand();
             foreach (var n in numbers)

@@ -11,8 +11,8 @@ namespace beatneighbour
 {
     public partial class MainPage : PhoneApplicationPage
     {
-        private Hand _h1 = null;
-        private Hand _h2 = null;
+        private Hand _player_hand = null;
+        private Hand _computer_hand = null;
         private Hand _inplay = null;
         private int _num_required = 0;
         private Uri moving_card_uri = null;
@@ -125,14 +125,14 @@ namespace beatneighbour
             this.currentcard.Source = new BitmapImage(new Uri("Images/card_holder.png", UriKind.Relative));
             this.gameover.Text = "";
             Pack pck = new Pack(false);
-            _h1 = new Hand();
-            _h2 = new Hand();
-            _h1.addFrom(pck, 26);
-            _h2.addFrom(pck, 26);
+            _player_hand = new Hand();
+            _computer_hand = new Hand();
+            _player_hand.addFrom(pck, 26);
+            _computer_hand.addFrom(pck, 26);
             _inplay = new Hand();
             _num_required = 0;
-            this.player_cards.Text = _h1.numcards().ToString();
-            this.computer_cards.Text = _h2.numcards().ToString();
+            this.player_cards.Text = _player_hand.numcards().ToString();
+            this.computer_cards.Text = _computer_hand.numcards().ToString();
         }
 
         int num_required(Card c)
@@ -154,8 +154,8 @@ namespace beatneighbour
         void update_all_text()
         {
             update_required_text();
-            this.computer_cards.Text = _h2.numcards().ToString();
-            this.player_cards.Text = _h1.numcards().ToString();
+            this.computer_cards.Text = _computer_hand.numcards().ToString();
+            this.player_cards.Text = _player_hand.numcards().ToString();
             this.inuse_cards.Text = _inplay.numcards().ToString();
         }
 
@@ -176,10 +176,10 @@ namespace beatneighbour
             this.myturn.Visibility = System.Windows.Visibility.Visible;
             this.yourturn.Visibility = System.Windows.Visibility.Collapsed;
             if (check_end(true)) return;
-            _moving_card = _h2.take1();
+            _moving_card = _computer_hand.take1();
             _inplay.addToBottom(_moving_card);
             update_all_text();
-            if (_h2.numcards() < 1)
+            if (_computer_hand.numcards() < 1)
             {
                 computerpack.Source = new BitmapImage(new Uri("Images/card_holder.png", UriKind.Relative));
             }
@@ -202,7 +202,7 @@ namespace beatneighbour
                     if (_num_required == 0)
                     {
                         // win
-                        _h1.addAllFrom(_inplay);
+                        _player_hand.addAllFrom(_inplay);
                         update_all_text();
                         playerpack.Source = new BitmapImage(new Uri("Images/card_back.png", UriKind.Relative));
                         currentcard.Source = new BitmapImage(new Uri("Images/card_holder.png", UriKind.Relative));
@@ -236,7 +236,7 @@ namespace beatneighbour
         {
             if (computers_turn)
             {
-                if (_h2.numcards() == 0)
+                if (_computer_hand.numcards() == 0)
                 {
                     computerpack.Source = new BitmapImage(new Uri("Images/card_holder.png", UriKind.Relative));
                     game_over("Congratulations! You win");
@@ -245,7 +245,7 @@ namespace beatneighbour
             }
             else
             {
-                if (_h1.numcards() == 0)
+                if (_player_hand.numcards() == 0)
                 {
                     playerpack.Source = new BitmapImage(new Uri("Images/card_holder.png", UriKind.Relative));
                     game_over("You lose!");
@@ -258,12 +258,12 @@ namespace beatneighbour
         void onCard(object sender, RoutedEventArgs e)
         {
             card0.IsEnabled = false;
-            _moving_card = _h1.take1();
+            _moving_card = _player_hand.take1();
             _inplay.addToBottom(_moving_card);
             update_all_text();
             _next_state = 0;
             _computer_has_next_go = true;
-            if (_h1.numcards() < 1)
+            if (_player_hand.numcards() < 1)
             {
                 playerpack.Source = new BitmapImage(new Uri("Images/card_holder.png", UriKind.Relative));
             }
@@ -271,7 +271,7 @@ namespace beatneighbour
             {
                 if (_num_required == 1)
                 {
-                    _h2.addAllFrom(_inplay);
+                    _computer_hand.addAllFrom(_inplay);
                     update_all_text();
                     _next_state = 1;
                     _num_required = 0;

@@ -46,8 +46,7 @@ namespace cards
         {
             for (int i = 0; i < 52; ++i)
             {
-                var c = new Card(i);
-                addToBottom(c);
+                addToBottom(new Card(i));
             }
             if (includeJokers)
             {
